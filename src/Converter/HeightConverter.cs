@@ -1,0 +1,23 @@
+using System;
+using Xamarin.Forms;
+using System.Globalization;
+
+namespace ToothScout.Converter
+{
+    public class HeightConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter,
+                              CultureInfo culture)
+        {
+            // Both value and parameter are parsed with the current thread culture, not the culture
+            // argument; a value of 200 with parameter 0.5 gives 100.
+            return (double.Parse(value.ToString()) *double.Parse(parameter.ToString()));
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter,
+                                  CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
