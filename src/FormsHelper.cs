@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
@@ -12,7 +13,7 @@ namespace ToothScout
         /// Maps a tooth number to three matching values; keys and values are compared as strings,
         /// so "550" and 550 are not the same key.
         /// </summary>
-        public static Hashtable Suitable = new Hashtable { { "550", new string[] {"996", "34", "02" } },
+        public static Dictionary<string, string[]> Suitable = new Dictionary<string, string[]> { { "550", new string[] {"996", "34", "02" } },
                                                   { "552", new string[] {"990", "34", "02" } },
                                                   { "554", new string[] {"996", "34", "02" } },
                                                   { "556", new string[] {"996", "36", "04" } },

@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using ToothScout.Localized;
 using System;
 using System.Resources;

@@ -1,0 +1,7 @@
+namespace ToothScout
+{
+    public interface IBaseUrl
+    {
+        string Get();
+    }
+}

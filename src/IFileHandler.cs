@@ -1,0 +1,7 @@
+namespace ToothScout
+{
+    public interface IFileHandler
+    {
+        byte[] ReadFile(string file);
+    }
+}

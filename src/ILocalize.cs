@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace ToothScout
+{
+    public interface ILocalize
+    {
+        CultureInfo GetCurrentCultureInfo();
+    }
+}

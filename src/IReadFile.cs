@@ -1,0 +1,7 @@
+namespace ToothScout
+{
+    public interface IReadFile
+    {
+        string Read(string file);
+    }
+}
