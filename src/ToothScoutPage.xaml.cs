@@ -53,7 +53,7 @@ namespace ToothScout
         public void SetHome()
         {
             // Reselecting the current page changes nothing except closing the menu.
-            if (Detail != detailPageChoice)
+            if (detailPageChoice == null || Detail != detailPageChoice)
             {
                 if (detailPageChoice == null)
                 {

@@ -23,7 +23,7 @@ namespace Android.Util
 namespace Android.Views
 {
     [Flags]
-    public enum WindowManagerFlags { Fullscreen = 0x400, ForceNotFullscreen = 0x800 }
+    public enum WindowManagerFlags { Fullscreen = 0x400 }
 
     public class WindowManagerLayoutParams
     {
@@ -34,7 +34,6 @@ namespace Android.Views
     {
         public WindowManagerLayoutParams Attributes { get; } = new WindowManagerLayoutParams();
         public void AddFlags(WindowManagerFlags flags) => Attributes.Flags |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Attributes.Flags &= ~flags;
     }
 
     public class Display
