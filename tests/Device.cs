@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Android;
 using Android.App;
 using Android.Content;
 using Android.Provider;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 // Forms keeps static state: the tests run one at a time, each from a fresh launch.
@@ -27,5 +29,26 @@ namespace ToothScout.Tests
         public static Page Shown => ((NavigationPage)Main.Detail).CurrentPage;
 
         public static T Find<T>(Element page, string name) => (T)page.FindByName(name);
+
+        public static void Tap(View view) => ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
+
+        public static void Forward() => ((IMenuItemController)Shown.ToolbarItems[0]).Activate();
+
+        /// <summary>Answers the next alert with the given button and returns its title.</summary>
+        public static List<string> AnswerAlerts(bool accept)
+        {
+            var titles = new List<string>();
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(titles, Page.AlertSignalName);
+            MessagingCenter.Subscribe<Page, AlertArguments>(titles, Page.AlertSignalName, (page, alert) =>
+            {
+                titles.Add(alert.Title);
+                alert.SetResult(accept);
+            });
+            return titles;
+        }
+
+        /// <summary>Taps the select mark (or the lens) of a tooth on the gauge page.</summary>
+        public static void TapTooth(string number, string mark = "imageSelect")
+            => Tap(Find<Image>(Shown.Descendants().OfType<Controls.ControlTooth>().Single(t => t.Number == number), mark));
     }
 }

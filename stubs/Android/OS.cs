@@ -57,15 +57,14 @@ namespace Android.Net
 {
     public class Uri
     {
-        readonly System.Uri uri;
-        Uri(string uriString) { uri = new System.Uri(uriString); }
+        readonly string uriString;
+        Uri(string uriString) { this.uriString = uriString; }
 
         public static Uri Parse(string uriString) => new Uri(uriString);
         public static Uri FromFile(Java.IO.File file) => new Uri("file://" + file.AbsolutePath);
 
-        public string Scheme => uri.Scheme;
-        public string Path => System.Uri.UnescapeDataString(uri.AbsolutePath);
-        public override string ToString() => uri.OriginalString;
+        public string Path => System.Uri.UnescapeDataString(new System.Uri(uriString).AbsolutePath);
+        public override string ToString() => uriString;
     }
 }
 
