@@ -19,6 +19,9 @@ namespace ToothScout.Tests
     {
         public static Activity LaunchNew()
         {
+            // The app's thread runs what an answered alert or app result goes on with at once.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(AlertAnswerer, Page.AlertSignalName);
             StandInDevice.Storage = Directory.CreateTempSubdirectory().FullName;
             StandInDevice.Apps = new HashSet<string> { Intent.ActionSend, Intent.ActionDial, Intent.ActionGetContent, MediaStore.ActionImageCapture };
             return Launcher.Launch();
@@ -34,18 +37,30 @@ namespace ToothScout.Tests
 
         public static void Forward() => ((IMenuItemController)Shown.ToolbarItems[0]).Activate();
 
-        /// <summary>Answers the next alert with the given button and returns its title.</summary>
+        static readonly object AlertAnswerer = new object();
+
+        /// <summary>Answers the alerts from now on with the given button and lists their titles.</summary>
         public static List<string> AnswerAlerts(bool accept)
         {
             var titles = new List<string>();
-            MessagingCenter.Unsubscribe<Page, AlertArguments>(titles, Page.AlertSignalName);
-            MessagingCenter.Subscribe<Page, AlertArguments>(titles, Page.AlertSignalName, (page, alert) =>
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(AlertAnswerer, Page.AlertSignalName);
+            MessagingCenter.Subscribe<Page, AlertArguments>(AlertAnswerer, Page.AlertSignalName, (page, alert) =>
             {
                 titles.Add(alert.Title);
                 alert.SetResult(accept);
             });
             return titles;
         }
+
+        /// <summary>Picks a tooth on the gauge and goes through the three steps to the patient's page.</summary>
+        public static void ToPatient(string number)
+        {
+            TapTooth(number);
+            for (int step = 0; step < 4; step++)
+                Forward();
+        }
+
+        public static void Click(Element page, string name) => ((IButtonController)Find<Button>(page, name)).SendClicked();
 
         /// <summary>Taps the select mark (or the lens) of a tooth on the gauge page.</summary>
         public static void TapTooth(string number, string mark = "imageSelect")

@@ -1,7 +1,8 @@
 // Stand-in for Forms' Android platform (Xamarin.Forms.Platform.Android): the activity that shows a
 // Forms application, doing a renderer's part and no more. Every element of a page shown gets
-// IsPlatformEnabled, the page is laid out to the screen and gets Appearing; pushes, pops, a new Detail
-// and scroll requests are answered as the Android renderers answer them.
+// IsPlatformEnabled, the page is laid out to the screen and gets Appearing; a page pushed, popped back
+// to or set as Detail is shown the same way, the page that it covers gets Disappearing, and scroll
+// requests are answered as the Android renderers answer them.
 using System.ComponentModel;
 using System.Linq;
 
@@ -39,27 +40,17 @@ namespace Xamarin.Forms.Platform.Android
 
         static void Hook(VisualElement element)
         {
-            switch (element)
+            if (element is ScrollView scrollView)
             {
-                case ScrollView scrollView:
-                    scrollView.ScrollToRequested -= OnScrollToRequested;
-                    scrollView.ScrollToRequested += OnScrollToRequested;
-                    break;
-                case NavigationPage navigationPage:
-                    var controller = (INavigationPageController)navigationPage;
-                    controller.PushRequested -= OnPushRequested;
-                    controller.PushRequested += OnPushRequested;
-                    controller.PopRequested -= OnPopRequested;
-                    controller.PopRequested += OnPopRequested;
-                    controller.PopToRootRequested -= OnPopRequested;
-                    controller.PopToRootRequested += OnPopRequested;
-                    break;
-                case MasterDetailPage masterDetail:
-                    masterDetail.PropertyChanging -= OnDetailChanging;
-                    masterDetail.PropertyChanging += OnDetailChanging;
-                    masterDetail.PropertyChanged -= OnDetailChanged;
-                    masterDetail.PropertyChanged += OnDetailChanged;
-                    break;
+                scrollView.ScrollToRequested -= OnScrollToRequested;
+                scrollView.ScrollToRequested += OnScrollToRequested;
+            }
+            else if (element is NavigationPage || element is MasterDetailPage)
+            {
+                element.PropertyChanging -= OnShownPageChanging;
+                element.PropertyChanging += OnShownPageChanging;
+                element.PropertyChanged -= OnShownPageChanged;
+                element.PropertyChanged += OnShownPageChanged;
             }
         }
 
@@ -73,38 +64,27 @@ namespace Xamarin.Forms.Platform.Android
             ((IScrollViewController)scrollView).SendScrollFinished();
         }
 
-        static void OnPushRequested(object sender, Internals.NavigationRequestedEventArgs e)
+        /// <summary>The page that a navigation page (after a push or a pop) or a master-detail page shows.</summary>
+        static Page ShownPage(object sender, string propertyName)
         {
-            var navigationPage = (NavigationPage)sender;
-            var stack = navigationPage.Navigation.NavigationStack;
-            var covered = stack.Count > 1 && stack[stack.Count - 1] == e.Page ? stack[stack.Count - 2] : navigationPage.CurrentPage;
-            if (covered != e.Page)
+            if (sender is NavigationPage navigationPage && propertyName == nameof(NavigationPage.CurrentPage))
+                return navigationPage.CurrentPage;
+            if (sender is MasterDetailPage masterDetail && propertyName == nameof(MasterDetailPage.Detail))
+                return masterDetail.Detail;
+            return null;
+        }
+
+        static void OnShownPageChanging(object sender, Xamarin.Forms.PropertyChangingEventArgs e)
+        {
+            if (ShownPage(sender, e.PropertyName) is Page covered)
                 ((IPageController)covered).SendDisappearing();
-            Show(e.Page, navigationPage.Bounds);
         }
 
-        /// <summary>A pop or a pop to the root: the page on top goes, the page that it uncovers appears.</summary>
-        static void OnPopRequested(object sender, Internals.NavigationRequestedEventArgs e)
+        static void OnShownPageChanged(object sender, PropertyChangedEventArgs e)
         {
-            var navigationPage = (NavigationPage)sender;
-            var stack = navigationPage.Navigation.NavigationStack;
-            ((IPageController)stack[stack.Count - 1]).SendDisappearing();
-            var uncovered = e.RequestType == Internals.NavigationRequestType.PopToRoot ? stack[0] : stack[stack.Count - 2];
-            ((IPageController)uncovered).SendAppearing();
-        }
-
-        static void OnDetailChanging(object sender, Xamarin.Forms.PropertyChangingEventArgs e)
-        {
-            var masterDetail = (MasterDetailPage)sender;
-            if (e.PropertyName == nameof(MasterDetailPage.Detail) && masterDetail.Detail != null)
-                ((IPageController)masterDetail.Detail).SendDisappearing();
-        }
-
-        static void OnDetailChanged(object sender, PropertyChangedEventArgs e)
-        {
-            var masterDetail = (MasterDetailPage)sender;
-            if (e.PropertyName == nameof(MasterDetailPage.Detail) && masterDetail.IsPlatformEnabled)
-                Show(masterDetail.Detail, ((IMasterDetailPageController)masterDetail).DetailBounds);
+            if (ShownPage(sender, e.PropertyName) is Page shown && ((VisualElement)sender).IsPlatformEnabled)
+                Show(shown, sender is MasterDetailPage masterDetail
+                    ? ((IMasterDetailPageController)masterDetail).DetailBounds : ((VisualElement)sender).Bounds);
         }
     }
 }
