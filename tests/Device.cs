@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using Android;
 using Android.App;
-using Android.Content;
-using Android.Provider;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xunit;
@@ -23,7 +21,7 @@ namespace ToothScout.Tests
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             MessagingCenter.Unsubscribe<Page, AlertArguments>(AlertAnswerer, Page.AlertSignalName);
             StandInDevice.Storage = Directory.CreateTempSubdirectory().FullName;
-            StandInDevice.Apps = new HashSet<string> { Intent.ActionSend, Intent.ActionDial, Intent.ActionGetContent, MediaStore.ActionImageCapture };
+            StandInDevice.Apps = StandInDevice.AllApps();
             return Launcher.Launch();
         }
 

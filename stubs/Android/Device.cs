@@ -16,8 +16,11 @@ namespace Android
         /// <summary>The device's storage; a new launch on the same folder finds what was kept.</summary>
         public static string Storage = Path.Combine(AppContext.BaseDirectory, "device");
 
-        /// <summary>The intent actions that the device's other apps answer (mail, dialer, gallery, camera).</summary>
-        public static HashSet<string> Apps = new HashSet<string> {
+        /// <summary>The intent actions that the device's other apps answer.</summary>
+        public static HashSet<string> Apps = AllApps();
+
+        /// <summary>A new device's apps: mail, dialer, gallery and camera.</summary>
+        public static HashSet<string> AllApps() => new HashSet<string> {
             Content.Intent.ActionSend, Content.Intent.ActionDial, Content.Intent.ActionGetContent, Provider.MediaStore.ActionImageCapture };
 
         /// <summary>The activity on screen.</summary>

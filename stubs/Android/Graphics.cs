@@ -53,17 +53,19 @@ namespace Android.Graphics
         /// </summary>
         public static Bitmap DecodeFile(string pathName, Options opts)
         {
-            var bounds = SKBitmap.DecodeBounds(pathName);
-            opts.OutWidth = bounds.Width;
-            opts.OutHeight = bounds.Height;
             if (opts.InJustDecodeBounds)
+            {
+                var bounds = SKBitmap.DecodeBounds(pathName);
+                opts.OutWidth = bounds.Width;
+                opts.OutHeight = bounds.Height;
                 return null;
+            }
             int sample = 1;
             while (sample * 2 <= opts.InSampleSize)
                 sample *= 2;
             var skia = SKBitmap.Decode(pathName);
             if (sample > 1)
-                skia = skia.Resize(new SKSizeI(bounds.Width / sample, bounds.Height / sample), new SKSamplingOptions(SKFilterMode.Linear));
+                skia = skia.Resize(new SKSizeI(skia.Width / sample, skia.Height / sample), new SKSamplingOptions(SKFilterMode.Linear));
             opts.OutWidth = skia.Width;
             opts.OutHeight = skia.Height;
             return new Bitmap(skia);

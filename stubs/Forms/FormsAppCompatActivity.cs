@@ -15,12 +15,13 @@ namespace Xamarin.Forms.Platform.Android
 
         protected void LoadApplication(Application application)
         {
+            void ShowMainPage() => Show(application.MainPage, new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
             application.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(Application.MainPage))
-                    Show(application.MainPage, new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+                    ShowMainPage();
             };
-            Show(application.MainPage, new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+            ShowMainPage();
         }
 
         static void Show(Page page, Rectangle bounds)
@@ -30,12 +31,13 @@ namespace Xamarin.Forms.Platform.Android
                 element.IsPlatformEnabled = true;
                 Hook(element);
             }
-            if (page is MasterDetailPage masterDetail)
+            var masterDetail = page as MasterDetailPage;
+            if (masterDetail != null)
                 ((IMasterDetailPageController)masterDetail).MasterBounds = ((IMasterDetailPageController)masterDetail).DetailBounds = bounds;
             page.Layout(bounds);
             ((IPageController)page).SendAppearing();
-            if (page is MasterDetailPage shown)
-                ((IPageController)shown.Detail).SendAppearing();
+            if (masterDetail != null)
+                ((IPageController)masterDetail.Detail).SendAppearing();
         }
 
         static void Hook(VisualElement element)
