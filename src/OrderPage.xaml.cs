@@ -67,10 +67,10 @@ namespace ToothScout
             }
             if (App.SelectedTooth.PatientPicture != null)
             {
-                // The stream is created once and captured by the lambda, so the byte array is
-                // wrapped, not re-read, each time the source is opened.
-                Stream imgStream = new MemoryStream(App.SelectedTooth.PatientPicture);
-                imagePatient.Source = ImageSource.FromStream(() => imgStream);
+                // The byte array is captured by the lambda, so each time the source is opened it
+                // gets a new stream from the start.
+                byte[] picture = App.SelectedTooth.PatientPicture;
+                imagePatient.Source = ImageSource.FromStream(() => new MemoryStream(picture));
             }
 
 
@@ -107,6 +107,9 @@ namespace ToothScout
         }
 		async void Handle_PhoneCalled(object sender, EventArgs e)
 		{
+            // Answered once, the handler lets go of the shared service, so a page popped later
+            // is neither kept nor asked again.
+            DependencyService.Get<IPhone>().PhoneCalled -= Handle_PhoneCalled;
             bool answer = await DisplayAlert(LocalizedExtension.ProvideValue("OrderByPhone"), LocalizedExtension.ProvideValue("OrderFinishedReset"), LocalizedExtension.ProvideValue("Yes"), LocalizedExtension.ProvideValue("No"));
             if (answer)
             {
@@ -215,7 +218,7 @@ namespace ToothScout
            
 
             // Same remove-then-add pattern as the phone handler, so one send raises one result
-            // dialog.
+            // dialog; the handler lets go again once it has run.
             DependencyService.Get<IMail>().MailSent -= Handle_MailSent;
             DependencyService.Get<IMail>().MailSent += Handle_MailSent;
             if (App.SelectedTooth.PatientPicture != null)
@@ -233,6 +236,7 @@ namespace ToothScout
         /// </summary>
         async void Handle_MailSent(object sender, MailEventArgs e)
         {
+            DependencyService.Get<IMail>().MailSent -= Handle_MailSent;
             if (e.StatusSentMail == true)
             {
                 bool answer = await DisplayAlert(LocalizedExtension.ProvideValue("OrderByMail"), LocalizedExtension.ProvideValue("OrderFinishedReset"), LocalizedExtension.ProvideValue("Yes"), LocalizedExtension.ProvideValue("No"));

@@ -28,8 +28,8 @@ namespace ToothScout
 			// then can Delete be used.
 			if (App.SelectedTooth.PatientPicture != null)
 			{
-				var memoryStream = new MemoryStream(App.SelectedTooth.PatientPicture);
-				imagePatientPicture.Source = ImageSource.FromStream(() => memoryStream);
+				byte[] picture = App.SelectedTooth.PatientPicture;
+				imagePatientPicture.Source = ImageSource.FromStream(() => new MemoryStream(picture));
 				buttonDeletePatientPicture.IsEnabled = true;
 			}
 			else {
@@ -92,7 +92,7 @@ namespace ToothScout
 					stream = new MemoryStream(memoryStream.ToArray());
 				}
 				App.SelectedTooth.PatientPicture = memoryStream.ToArray();
-				imagePatientPicture.Source = ImageSource.FromStream(() => stream);
+				imagePatientPicture.Source = ImageSource.FromStream(() => new MemoryStream(memoryStream.ToArray()));
 				buttonDeletePatientPicture.IsEnabled = true;
 			}
 
@@ -122,7 +122,7 @@ namespace ToothScout
 					stream = new MemoryStream(memoryStream.ToArray());
 				}
 				App.SelectedTooth.PatientPicture = memoryStream.ToArray();
-				imagePatientPicture.Source = ImageSource.FromStream(() => stream);
+				imagePatientPicture.Source = ImageSource.FromStream(() => new MemoryStream(memoryStream.ToArray()));
 				buttonDeletePatientPicture.IsEnabled = true;
 			}
 

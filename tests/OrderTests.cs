@@ -15,6 +15,14 @@ namespace ToothScout.Tests
 
         static void Touch(Page page, string button) => Device.Click(Device.Find<ControlImageButton>(page, button), "button1");
 
+        /// <summary>The picture is shown again whenever its image loads once more.</summary>
+        static void AssertShowsPictureTwice(Page page, string image)
+        {
+            var source = Device.Find<Image>(page, image).Source;
+            Assert.Equal(Picture, PictureTests.Bytes(source));
+            Assert.Equal(Picture, PictureTests.Bytes(source));
+        }
+
         [Fact]
         public void OrderByMailSendsTheSelectionPatientAndPracticeAndResetsOnYes()
         {
@@ -30,8 +38,10 @@ namespace ToothScout.Tests
             Device.Find<Entry>(patient, "entryPatientName").Text = "Jane Doe";
             Device.Click(patient, "buttonChoosePatientPicture");
             activity.AnswerRequest(Result.Ok, new Intent { Data = Android.Net.Uri.FromFile(new Java.IO.File(galleryPicture)) });
+            AssertShowsPictureTwice(patient, "imagePatientPicture");
             Device.Forward();
             var order = Device.Shown;
+            AssertShowsPictureTwice(order, "imagePatient");
             Assert.Equal("Patient's name: Jane Doe", Device.Find<Label>(order, "labelPatientInformation").Text);
             Assert.Equal("Shade: A1", Device.Find<Label>(order, "labelToothColor").Text);
             Assert.EndsWith(" 552 upper jaw\n", Device.Find<Label>(order, "labelChoice").Text);
@@ -52,6 +62,14 @@ namespace ToothScout.Tests
             Assert.Equal(new[] { "Order by mail" }, alerts);
             Assert.Null(App.SelectedTooth);
             Assert.IsType<TeethPage>(Device.Shown);
+
+            // The next order's mail asks once, not once more for the page of the order before.
+            Device.ToPatient("552");
+            Device.Forward();
+            Touch(Device.Shown, "buttonOrderByMail");
+            alerts = Device.AnswerAlerts(false);
+            activity.AnswerRequest(Result.Ok);
+            Assert.Equal(new[] { "Order by mail" }, alerts);
         }
 
         [Fact]
@@ -70,6 +88,14 @@ namespace ToothScout.Tests
             Assert.Equal(new[] { "Order by phone" }, alerts);
             Assert.Same(order, Device.Shown);
             Assert.Equal("556", App.SelectedTooth.Number);
+
+            // Back to the patient and on to a new order page: a call asks once.
+            order.Navigation.PopAsync(false);
+            Device.Forward();
+            Touch(Device.Shown, "buttonOrderByPhone");
+            alerts = Device.AnswerAlerts(false);
+            activity.AnswerRequest(Result.Canceled);
+            Assert.Equal(new[] { "Order by phone" }, alerts);
         }
 
         [Fact]
@@ -120,12 +146,26 @@ namespace ToothScout.Tests
             activity.AnswerRequest(Result.Canceled);
             Assert.Null(App.SelectedTooth.PatientPicture);
 
+            // The camera answers Ok but wrote no photo: no picture, and the button works again.
+            var take = Device.Find<Button>(patient, "buttonTakePatientPicture");
+            Device.Click(patient, "buttonTakePatientPicture");
+            activity.AnswerRequest(Result.Ok);
+            Assert.Null(App.SelectedTooth.PatientPicture);
+            Assert.True(take.IsEnabled);
+
             Device.Click(patient, "buttonTakePatientPicture");
             Assert.Equal(MainActivity.TakeImageId, activity.PendingRequests[0].RequestCode);
             File.WriteAllBytes(activity.PendingRequests[0].Intent.GetParcelableExtra(MediaStore.ExtraOutput).Path, Picture);
             activity.AnswerRequest(Result.Ok);
             Assert.Equal(Picture, App.SelectedTooth.PatientPicture);
             Assert.True(delete.IsEnabled);
+            AssertShowsPictureTwice(patient, "imagePatientPicture");
+            // Back and forward again: the new patient page shows the kept picture.
+            patient.Navigation.PopAsync(false);
+            Device.Forward();
+            patient = Device.Shown;
+            AssertShowsPictureTwice(patient, "imagePatientPicture");
+            delete = Device.Find<Button>(patient, "buttonDeletePatientPicture");
 
             Device.Click(patient, "buttonDeletePatientPicture");
             Assert.Null(App.SelectedTooth.PatientPicture);

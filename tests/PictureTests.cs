@@ -15,7 +15,7 @@ namespace ToothScout.Tests
     /// <summary>On the device of the tests, the screen is 1920 x 1200 pixels at density 1.5.</summary>
     public class PictureTests
     {
-        static byte[] Bytes(ImageSource source)
+        internal static byte[] Bytes(ImageSource source)
         {
             var stream = new MemoryStream();
             ((StreamImageSource)source).Stream(CancellationToken.None).Result.CopyTo(stream);
@@ -38,6 +38,18 @@ namespace ToothScout.Tests
             Assert.Equal("\u0089PNG", new string(picture.Take(4).Select(b => (char)b).ToArray()));
             Assert.Equal((120, 60), Size(picture));
             Assert.Equal(80, image.WidthRequest);
+
+            // The markup's height keeps its decimal point on a tablet that writes a comma.
+            OnAGermanTablet(() => image.SetValue(ControlResizedImage.ImageHeightProperty, "20.0"));
+            Assert.Equal((60, 30), Size(Bytes(image.Source)));
+        }
+
+        static void OnAGermanTablet(Action job)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { job(); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -67,8 +79,13 @@ namespace ToothScout.Tests
         {
             Device.LaunchNew();
 
-            Assert.Equal(100.0, new HeightConverter().Convert(200, typeof(double), "0.5", CultureInfo.InvariantCulture));
-            var source = new Converter.ImageSourceConverter().Convert("wide.png", typeof(ImageSource), new Image { StyleId = "20" }, CultureInfo.InvariantCulture);
+            object height = null, source = null;
+            OnAGermanTablet(() =>
+            {
+                height = new HeightConverter().Convert(200, typeof(double), "0.5", CultureInfo.CurrentCulture);
+                source = new Converter.ImageSourceConverter().Convert("wide.png", typeof(ImageSource), new Image { StyleId = "20.0" }, CultureInfo.CurrentCulture);
+            });
+            Assert.Equal(100.0, height);
             Assert.Equal((60, 30), Size(Bytes((ImageSource)source)));
         }
     }

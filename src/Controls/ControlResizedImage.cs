@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xamarin.Forms;
 
@@ -9,8 +10,8 @@ namespace ToothScout.Controls
 		string image;
 
 		/// <summary>
-		/// Stored as a string with default "", while the ImageHeight property parses it to float;
-		/// an unparsable value reads as 0.
+		/// Stored as a string with default "", while the ImageHeight property parses it to float
+		/// with the invariant culture, as markup writes it; an unparsable value reads as 0.
 		/// </summary>
 		public static readonly BindableProperty ImageHeightProperty = BindableProperty.Create("ImageHeight", typeof(string), typeof(ControlResizedImage), "",BindingMode.OneWay,null,new BindableProperty.BindingPropertyChangedDelegate(ImageHeightPropertyChanged));
 		/// <summary>
@@ -36,9 +37,9 @@ namespace ToothScout.Controls
 			ControlResizedImage ri = (ControlResizedImage)bindable;
 			// "-1" is skipped, and nothing is loaded until Image has been set to a non-empty
 			// value.
-			if (newValue.ToString() != "-1" && ri.Image!="")
+			if (newValue.ToString() != "-1" && !string.IsNullOrEmpty(ri.Image))
 			{
-				ri.ImageHeight = float.Parse(newValue.ToString());
+				ri.ImageHeight = float.Parse(newValue.ToString(), CultureInfo.InvariantCulture);
 				ri.Initialize();
 			}
 		}
@@ -48,10 +49,10 @@ namespace ToothScout.Controls
 			get
 			{ 
 				float ret = 0;
-				float.TryParse(GetValue(ImageHeightProperty).ToString(), out ret);
+				float.TryParse(GetValue(ImageHeightProperty).ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out ret);
 				return ret;
 			}
-			set { SetValue(ImageHeightProperty, value); }
+			set { SetValue(ImageHeightProperty, value.ToString(CultureInfo.InvariantCulture)); }
 		}
 
 		public string Image

@@ -9,9 +9,9 @@ namespace ToothScout.Converter
         public object Convert(object value, Type targetType, object parameter,
                               CultureInfo culture)
         {
-            // Both value and parameter are parsed with the current thread culture, not the culture
-            // argument; a value of 200 with parameter 0.5 gives 100.
-            return (double.Parse(value.ToString()) *double.Parse(parameter.ToString()));
+            // The value is parsed with the current thread culture, the markup's parameter with the
+            // invariant one; a value of 200 with parameter 0.5 gives 100.
+            return (double.Parse(value.ToString()) *double.Parse(parameter.ToString(), CultureInfo.InvariantCulture));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,

@@ -14,7 +14,7 @@ namespace ToothScout.Converter
             // The scale percent is read from the Image's StyleId, so the bound Image must be
             // passed as the converter parameter with a numeric StyleId; otherwise the cast or
             // parse throws.
-            float percent = float.Parse(theImag.StyleId);
+            float percent = float.Parse(theImag.StyleId, CultureInfo.InvariantCulture);
        
             string filePathOrig = value.ToString();
 

@@ -136,14 +136,18 @@ namespace ToothScout.Droid
             {
                 if (resultCode == Result.Ok)
                 {
-                    // When the camera returns Ok but the file is missing, the task source is never
-                    // completed and its awaiter keeps waiting.
+                    // When the camera returns Ok but the file is missing, the task source is
+                    // completed with null, as for a cancelled capture.
                     if (file.Exists())
                     {
                         // The captured photo is read back from the static file set before the
                         // camera was launched.
                         Stream stream = ContentResolver.OpenInputStream(Android.Net.Uri.FromFile(file));
                         PickImageTaskCompletionSource.SetResult(stream);
+                    }
+                    else
+                    {
+                        PickImageTaskCompletionSource.SetResult(null);
                     }
                 }
                 else
