@@ -12,12 +12,14 @@ namespace ToothScout
         }
 
         /// <summary>
-        /// Decodes the full bitmap just to read its size.
+        /// Decodes the full bitmap just to read its size, then frees it.
         /// </summary>
         public static Size GetImageSize(byte[] imageData)
         {
             Bitmap image = BitmapFactory.DecodeByteArray(imageData, 0, imageData.Length);
-            return new Size(image.Width, image.Height);
+            Size size = new Size(image.Width, image.Height);
+            image.Recycle();
+            return size;
         }
 
         public static byte[] ResizeImage(byte[] imageData, float width, float height, string format = "jpg")
@@ -78,6 +80,9 @@ namespace ToothScout
                     resizedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 60, ms);
                 }
 
+                // Both bitmaps are freed once compressed; only the bytes are kept.
+                originalImage.Recycle();
+                resizedBitmap.Recycle();
                 return ms.ToArray();
             }
         }

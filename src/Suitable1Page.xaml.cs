@@ -46,18 +46,22 @@ namespace ToothScout
             if (App.SelectedTooth.UpperJaw != null && App.SelectedTooth.UpperJaw != "")
             {
                 imageCheckUpper.Source = ImageSource.FromFile("checked.jpg");
+                imageCheckUpper.StyleId = "checked";
             }
             else
             {
                 imageCheckUpper.Source = ImageSource.FromFile("unchecked.jpg");
+                imageCheckUpper.StyleId = "unchecked";
             }
             if (App.SelectedTooth.LowerJaw != null && App.SelectedTooth.LowerJaw != "")
             {
                 imageCheckLower.Source = ImageSource.FromFile("checked.jpg");
+                imageCheckLower.StyleId = "checked";
             }
             else
             {
                 imageCheckLower.Source = ImageSource.FromFile("unchecked.jpg");
+                imageCheckLower.StyleId = "unchecked";
             }
             // Image files follow the pattern "t" + number + "s.jpg"; the lower shape is the first
             // entry of the Suitable row for this tooth.

@@ -34,18 +34,22 @@ namespace ToothScout
             if (App.SelectedTooth.CondyloformUpper != null && App.SelectedTooth.CondyloformUpper != "")
             {
                 imageCheckUpper.Source = ImageSource.FromFile("checked.jpg");
+                imageCheckUpper.StyleId = "checked";
             }
             else
             {
                 imageCheckUpper.Source = ImageSource.FromFile("unchecked.jpg");
+                imageCheckUpper.StyleId = "unchecked";
             }
             if (App.SelectedTooth.CondyloformLower != null && App.SelectedTooth.CondyloformLower != "")
             {
                 imageCheckLower.Source = ImageSource.FromFile("checked.jpg");
+                imageCheckLower.StyleId = "checked";
             }
             else
             {
                 imageCheckLower.Source = ImageSource.FromFile("unchecked.jpg");
+                imageCheckLower.StyleId = "unchecked";
             }
 			// Upper and lower share one image, taken from index 1 of the Suitable row for the
 			// tooth.

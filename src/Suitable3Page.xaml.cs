@@ -29,18 +29,22 @@ namespace ToothScout
             if (App.SelectedTooth.BonarticUpper != null && App.SelectedTooth.BonarticUpper != "")
             {
                 imageCheckUpper.Source = ImageSource.FromFile("checked.jpg");
+                imageCheckUpper.StyleId = "checked";
             }
             else
             {
                 imageCheckUpper.Source = ImageSource.FromFile("unchecked.jpg");
+                imageCheckUpper.StyleId = "unchecked";
             }
             if (App.SelectedTooth.BonarticLower != null && App.SelectedTooth.BonarticLower != "")
             {
                 imageCheckLower.Source = ImageSource.FromFile("checked.jpg");
+                imageCheckLower.StyleId = "checked";
             }
             else
             {
                 imageCheckLower.Source = ImageSource.FromFile("unchecked.jpg");
+                imageCheckLower.StyleId = "unchecked";
             }
             // Index 2 of the Suitable row is the shape for this third product line, shown once for
             // both jaws.

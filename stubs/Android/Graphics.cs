@@ -1,5 +1,5 @@
 // Stand-in for Android.Graphics (Mono.Android): Bitmap and BitmapFactory hand on to SkiaSharp and do
-// what Android's do: decode, size, scale, and compress as JPEG or PNG.
+// what Android's do: decode, size, scale, compress as JPEG or PNG, and free.
 using System;
 using System.IO;
 using SkiaSharp;
@@ -25,6 +25,8 @@ namespace Android.Graphics
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
             => new Bitmap(src.Skia.Resize(new SKSizeI(dstWidth, dstHeight),
                 new SKSamplingOptions(filter ? SKFilterMode.Linear : SKFilterMode.Nearest)));
+
+        public void Recycle() => Skia.Dispose();
 
         /// <summary>The quality counts for JPEG only; PNG is lossless.</summary>
         public bool Compress(CompressFormat format, int quality, Stream stream)
