@@ -81,16 +81,9 @@ namespace ToothScout
 				// image needs a readable stream.
 				MemoryStream memoryStream = new MemoryStream();
 				stream.CopyTo(memoryStream);
-				// The stream was read to its end by CopyTo; it is rewound if it can seek, or else
-				// rebuilt from the copied bytes.
-				if (stream.CanSeek)
-				{
-					stream.Seek(0, SeekOrigin.Begin);
-				}
-				else {
-					stream.Dispose();
-					stream = new MemoryStream(memoryStream.ToArray());
-				}
+				// The stream was read to its end by CopyTo and is closed; the image loads from the
+				// copied bytes.
+				stream.Dispose();
 				App.SelectedTooth.PatientPicture = memoryStream.ToArray();
 				imagePatientPicture.Source = ImageSource.FromStream(() => new MemoryStream(memoryStream.ToArray()));
 				buttonDeletePatientPicture.IsEnabled = true;
@@ -107,20 +100,13 @@ namespace ToothScout
 
 			System.IO.Stream stream = await DependencyService.Get<IPicturePicker>().GetImageStreamAsync(true);
 
-			// Same copy-and-rewind handling as for a chosen picture, since the camera also returns
+			// Same copy handling as for a chosen picture, since the camera also returns
 			// a stream.
 			if (stream != null)
 			{
 				MemoryStream memoryStream = new MemoryStream();
 				stream.CopyTo(memoryStream);
-				if (stream.CanSeek)
-				{
-					stream.Seek(0, SeekOrigin.Begin);
-				}
-				else {
-					stream.Dispose();
-					stream = new MemoryStream(memoryStream.ToArray());
-				}
+				stream.Dispose();
 				App.SelectedTooth.PatientPicture = memoryStream.ToArray();
 				imagePatientPicture.Source = ImageSource.FromStream(() => new MemoryStream(memoryStream.ToArray()));
 				buttonDeletePatientPicture.IsEnabled = true;
