@@ -16,8 +16,8 @@ namespace ToothScout
             this.master = master;
             InitializeComponent();
 
-            ToolbarItem tiF = new ToolbarItem(Localized.LocalizedExtension.ProvideValue("Forward"), "forward.png", HandleForwardAction, 0, 0);
-            ToolbarItems.Add(tiF);
+            ToolbarItem forwardAction = new ToolbarItem(Localized.LocalizedExtension.ProvideValue("Forward"), "forward.png", HandleForwardAction, 0, 0);
+            ToolbarItems.Add(forwardAction);
 
             // Tooth
             imageTooth.Source = ImageSource.FromFile("t"+App.SelectedTooth.Number + "m.jpg");
@@ -66,8 +66,8 @@ namespace ToothScout
 
         void HandleForwardAction()
         {
-            Suitable1Page suitableSage = new Suitable1Page(this.master);
-            Navigation.PushAsync(suitableSage, false);
+            Suitable1Page suitablePage = new Suitable1Page(this.master);
+            Navigation.PushAsync(suitablePage, false);
         }
     }
 }

@@ -9,12 +9,12 @@ namespace ToothScout.Converter
         public object Convert(object value, Type targetType, object parameter,
                               CultureInfo culture)
         {
-            Image theImag =(Image)parameter;
+            Image image = (Image)parameter;
 
             // The scale percent is read from the Image's StyleId, so the bound Image must be
             // passed as the converter parameter with a numeric StyleId; otherwise the cast or
             // parse throws.
-            float percent = float.Parse(theImag.StyleId, CultureInfo.InvariantCulture);
+            float percent = float.Parse(image.StyleId, CultureInfo.InvariantCulture);
        
             string filePathOrig = value.ToString();
 
