@@ -98,7 +98,7 @@ namespace ToothScout
                 {
                     // Index 0 of the Suitable row belongs to this first product line; the other
                     // pages use 1 and 2.
-                    App.SelectedTooth.LowerJaw = FormsHelper.Suitable[App.SelectedTooth.Number][0].ToString();
+                    App.SelectedTooth.LowerJaw = FormsHelper.Suitable[App.SelectedTooth.Number][0];
                 }
 				((Image)sender).StyleId = "checked";
             }

@@ -82,11 +82,11 @@ namespace ToothScout
                 {
                     // Both jaws store the same value, index 1 of the Suitable row, because this
                     // product line offers a single shape for both.
-                    App.SelectedTooth.CondyloformUpper = FormsHelper.Suitable[App.SelectedTooth.Number][1].ToString();
+                    App.SelectedTooth.CondyloformUpper = FormsHelper.Suitable[App.SelectedTooth.Number][1];
                 }
                 else
                 {
-                    App.SelectedTooth.CondyloformLower = FormsHelper.Suitable[App.SelectedTooth.Number][1].ToString();
+                    App.SelectedTooth.CondyloformLower = FormsHelper.Suitable[App.SelectedTooth.Number][1];
                 }
 				((Image)sender).StyleId = "checked";
             }

@@ -76,11 +76,11 @@ namespace ToothScout
                 {
                     // Both jaws get the same index 2 value; clearing a jaw writes an empty string,
                     // not null.
-                    App.SelectedTooth.BonarticUpper = FormsHelper.Suitable[App.SelectedTooth.Number][2].ToString();
+                    App.SelectedTooth.BonarticUpper = FormsHelper.Suitable[App.SelectedTooth.Number][2];
                 }
                 else
                 {
-                    App.SelectedTooth.BonarticLower = FormsHelper.Suitable[App.SelectedTooth.Number][2].ToString();
+                    App.SelectedTooth.BonarticLower = FormsHelper.Suitable[App.SelectedTooth.Number][2];
                 }
 				((Image)sender).StyleId = "checked";
             }
