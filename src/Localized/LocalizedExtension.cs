@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ToothScout.Localized;
 using System;
 using System.Resources;
 using System.Reflection;
@@ -31,13 +30,13 @@ namespace ToothScout.Localized
 			if (Text == null || loc == null)
 				return "";
 			
-			var ass = typeof(LocalizedExtension).GetTypeInfo().Assembly;
-			ResourceManager temp = new ResourceManager(ResourceId, ass);
+			var assembly = typeof(LocalizedExtension).GetTypeInfo().Assembly;
+			ResourceManager resourceManager = new ResourceManager(ResourceId, assembly);
 
 			string ret = null;
 			try
 			{
-				ret = temp.GetString(Text, loc.GetCurrentCultureInfo());
+				ret = resourceManager.GetString(Text, loc.GetCurrentCultureInfo());
 			}
 			catch (Exception)
 			{
@@ -56,15 +55,15 @@ namespace ToothScout.Localized
 		{
 			string ret = null;
 
-			var ass = typeof(LocalizedExtension).GetTypeInfo().Assembly;
-			ResourceManager temp = new ResourceManager(ResourceId, ass);
+			var assembly = typeof(LocalizedExtension).GetTypeInfo().Assembly;
+			ResourceManager resourceManager = new ResourceManager(ResourceId, assembly);
 
 			var l = DependencyService.Get<ILocalize>();
 
 			try
 			{
 				
-				ret = temp.GetString(Key, l.GetCurrentCultureInfo());
+				ret = resourceManager.GetString(Key, l.GetCurrentCultureInfo());
 			}
 			catch (Exception)
 			{
