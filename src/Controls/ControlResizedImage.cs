@@ -25,7 +25,7 @@ namespace ToothScout.Controls
 				Source = FormsHelper.GetImageSourceResized(Image, ImageHeight);
 
 				float[] imagesize = DependencyService.Get<IImageInfo>().GetImageSize(Image, ImageHeight);
-				WidthRequest = Convert.ToDouble(imagesize[0]);
+				WidthRequest = imagesize[0];
 			}
 			catch (Exception ex)
 			{
